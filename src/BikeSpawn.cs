@@ -44,9 +44,9 @@ public class BikeSpawn : MonoBehaviour
         GameObject t_pos = new GameObject();
         t_pos.transform.position = LevelManager.Instance.PlayerMain.transform.position + Vector3.up * height;
         t_pos.transform.eulerAngles = LevelManager.Instance.PlayerMain.transform.eulerAngles;
-        // The right check spans 1 unit and the left check the full dis. With dis 4, the bike lands
-        // 2 units to the side, 2 up and 3 ahead of the marker.
-        if (!Physics.Linecast(t_pos.transform.position, t_pos.transform.position + t_pos.transform.right, out HitRight))
+        // Each side is checked over the full dis. With dis 4, the bike lands 2 units to the side,
+        // 2 up and 3 ahead of the marker.
+        if (!Physics.Linecast(t_pos.transform.position, t_pos.transform.position + t_pos.transform.right * dis, out HitRight))
         {
             Vehical.SetActive(true);
             Vehical.transform.position = t_pos.transform.position + t_pos.transform.right * dis / 2 + Vector3.up * 2 + t_pos.transform.forward * 3;

@@ -15,7 +15,7 @@ public partial class Bike_Runner : MonoBehaviour
         StartCoroutine(Engine());
         particelLeft.SetActive(false);
         particelRight.SetActive(false);
-        steeringSpeed = GameManager.instance.SteeringSpeed(GameManager.instance.selectedBikeType);
+        steeringSpeed = GameManager.Instance.SteeringSpeed(GameManager.Instance.selectedBikeType);
         StartCoroutine(delay());
     }
 
@@ -50,7 +50,7 @@ public partial class Bike_Runner : MonoBehaviour
     IEnumerator Engine()
     {
         yield return new WaitForSeconds(4);
-        bikeSpeed = GameManager.instance.BikeSpeed(GameManager.instance.selectedBikeType);
+        bikeSpeed = GameManager.Instance.BikeSpeed(GameManager.Instance.selectedBikeType);
         gameObject.GetComponent<Rigidbody>().velocity = transform.forward * bikeSpeed;
     }
 
@@ -60,14 +60,14 @@ public partial class Bike_Runner : MonoBehaviour
         {
             if (PlayerPrefs.GetInt("SingleBonus", 0) == 0)
             {
-                GameManager.instance.gameOver();
+                GameManager.Instance.gameOver();
             }
         }
         if (other.gameObject.tag == "opptag")
         {
             if (PlayerPrefs.GetInt("SingleBonus", 0) == 0)
             {
-                GameManager.instance.gameOver();
+                GameManager.Instance.gameOver();
             }
 
             Vector3[] pos = new Vector3[3];
@@ -84,21 +84,21 @@ public partial class Bike_Runner : MonoBehaviour
         {
             if (PlayerPrefs.GetInt("SingleBonus", 20) == 0)
             {
-                GameManager.instance.gameOver();
+                GameManager.Instance.gameOver();
             }
         }
         if (other.gameObject.tag == "oppHelicoptertag")
         {
             if (PlayerPrefs.GetInt("SingleBonus", 20) == 0)
             {
-                GameManager.instance.gameOver();
+                GameManager.Instance.gameOver();
             }
         }
         if (other.gameObject.tag == "oppbar")
         {
             if (PlayerPrefs.GetInt("SingleBonus", 20) == 0)
             {
-                GameManager.instance.gameOver();
+                GameManager.Instance.gameOver();
             }
         }
     }

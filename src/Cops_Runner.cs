@@ -15,21 +15,21 @@ public class Cops_Runner : MonoBehaviour
 
     void FixedUpdate()
     {
-        speed = GameManager.instance.GetSpeed();
-        transform.Translate(Vector3.forward * Time.deltaTime * GameManager.instance.GetSpeed());
+        speed = GameManager.Instance.GetSpeed();
+        transform.Translate(Vector3.forward * Time.deltaTime * GameManager.Instance.GetSpeed());
     }
     [SerializeField] bool once = false;
     void Update()
     {
         if (Vector3.Distance(transform.position, GameObject.FindWithTag("bppp").transform.position) < 50)
         {
-            if (GameManager.instance.selectedGunType == 0)
+            if (GameManager.Instance.selectedGunType == 0)
             {
                 gunanimation.clip = run;
                 gunanimation.Play();
                 if (!once)
                 {
-                    if (GameManager.instance.Spawnbullet)
+                    if (GameManager.Instance.Spawnbullet)
                     {
                         source.volume = 0.06f;
                         source.Play();
@@ -47,13 +47,13 @@ public class Cops_Runner : MonoBehaviour
                     }
                 }
             }
-            if (GameManager.instance.selectedGunType == 1)
+            if (GameManager.Instance.selectedGunType == 1)
             {
                 gunanimation.clip = snipe;
                 gunanimation.Play();
                 if (!once)
                 {
-                    if (GameManager.instance.Spawnbullet)
+                    if (GameManager.Instance.Spawnbullet)
                     {
                         source.volume = 0.06f;
                         source.Play();
@@ -93,7 +93,7 @@ public class Cops_Runner : MonoBehaviour
     {
         if (other.gameObject.tag == "main")
         {
-            GameManager.instance.NightEffect();
+            GameManager.Instance.NightEffect();
             Destroy(gameObject);
         }
     }
@@ -102,12 +102,12 @@ public class Cops_Runner : MonoBehaviour
 
         if (other.gameObject.tag == "blatformtag")
         {
-            GameManager.instance.AirCarCops();
+            GameManager.Instance.AirCarCops();
             Destroy(gameObject);
         }
         if (other.gameObject.tag == "main")
         {
-            GameManager.instance.NightEffect();
+            GameManager.Instance.NightEffect();
             Destroy(gameObject);
         }
     }

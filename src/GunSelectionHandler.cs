@@ -54,6 +54,7 @@ public class GunSelectionHandler : MonoBehaviour, IGSSInAppPurchases
         GunNumber = 1;
 		SetLock ();
 		SetSpecsAndGUn ();
+		Init ();
 	}
 
     void Init()

@@ -89,12 +89,12 @@ public class LevelManager : MonoBehaviour
 		// VehicalNo are used.
 		if (GameManager.Instance.SessionStatus != 1) {
 			GameManager.Instance.CurrentLevel = StartLevel;
-			// VehicalNo is 1-based. Past the array it becomes Bike.Length - 1, e.g. 3 bikes with
-			// VehicalNo 5 gives 2.
+			// VehicalNo is 1-based. Past the array it becomes the last bike, e.g. 3 bikes with
+			// VehicalNo 5 gives 3.
 			if (VehicalNo <= Bike.Length) {
 				GameManager.Instance.CurrentBike = VehicalNo;
 			} else {
-				GameManager.Instance.CurrentBike = Bike.Length - 1;
+				GameManager.Instance.CurrentBike = Bike.Length;
 			}
 		}
 		
@@ -525,8 +525,8 @@ public class LevelManager : MonoBehaviour
 	IEnumerator WaitForNativeAd (int no)
 	{
 		yield return new WaitForSeconds (1);
-		// The scene loads after 3 seconds in total. NextLevel and MainMenu both load build index
-		// 1, and only NextLevel changes CurrentLevel and SessionStatus first.
+		// The scene loads after 3 seconds in total. NextLevel reloads the level scene, as
+		// RetryLevel does, after raising CurrentLevel and setting SessionStatus; MainMenu loads 1.
 		Application.LoadLevel (no);
 	}
 	
@@ -537,7 +537,7 @@ public class LevelManager : MonoBehaviour
 			GameManager.Instance.CurrentLevel++;
 			GameManager.Instance.SessionStatus = 1;
 			Game_Elements.LoadingScreen.SetActive (true);
-			StartCoroutine(AdWait (1));
+			StartCoroutine(AdWait (Application.loadedLevel));
 		}
 	}
 	

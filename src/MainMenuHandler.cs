@@ -180,6 +180,7 @@ public class MainMenuHandler : MonoBehaviour, IGSSInAppPurchases
                 DataHandler.Instance.Data.Guns[3].isUnlock = true;
                 DataHandler.Instance.Data.Guns[4].isUnlock = true;
                 DataHandler.Instance.Data.Guns[5].isUnlock = true;
+                DataHandler.Instance.Data.chapters[1].isUnlock = true;
                 DataHandler.Instance.Data.unlockGame = true;
                 SaveLoadManager.SaveDate(DataHandler.Instance.Data);
                 showUnlockDialogue();

@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one static world, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>A fresh player for each test: no objects, no prefs, an empty data folder.</summary>
+public abstract class GameTest : IDisposable
+{
+    readonly string folder = Directory.CreateTempSubdirectory("game").FullName;
+
+    protected GameTest()
+    {
+        Engine.Reset();
+        Engine.SceneLoader = null;
+        typeof(GameManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Application.dataPath = folder;
+        AdsUtility.bannerShown = AdsUtility.bigBannerShown = false;
+        AdsUtility.lastAd = null;
+        UnityEngine.Random.InitState(1);
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        Directory.Delete(folder, true);
+    }
+
+    protected static GameData Saved() { return SaveLoadManager.LoadData(); }
+
+    /// <summary>Changes the save file as an earlier run would have left it.</summary>
+    protected static void Edit(Action<GameData> change)
+    {
+        GameData data = SaveLoadManager.LoadData();
+        change(data);
+        SaveLoadManager.SaveDate(data);
+        DataHandler.Instance.Data = data;
+    }
+
+    protected static T Make<T>(string name, Action<T> setup = null, GameObject parent = null) where T : Component, new()
+    {
+        return Scenes.Make(name, setup, parent);
+    }
+
+    protected static GameObject Panel(string name, bool active = false, GameObject parent = null)
+    {
+        return Scenes.Panel(name, active, parent);
+    }
+}
