@@ -23,6 +23,10 @@ namespace UnityEngine
         internal static readonly List<(Object obj, float due)> destroyQueue = new List<(Object, float)>();
         internal static int activeScene = -1, pendingScene = -1;
         internal static AsyncOperation loading;
+        static double clock;
+
+        /// <summary>Whether a moment in scaled time has come, allowing for float rounding.</summary>
+        internal static bool Due(float moment) { return moment <= Time.time + 0.0001f; }
 
         /// <summary>Runs frames for the given span of seconds of real time.</summary>
         public static void Run(float seconds)
@@ -35,7 +39,8 @@ namespace UnityEngine
             LoadPending();
             frameCount++;
             Time.deltaTime = FrameTime * Time.timeScale;
-            Time.time += Time.deltaTime;
+            clock += Time.deltaTime;
+            Time.time = (float)clock;
             if (loading != null)
             {
                 loading.progress = Math.Min(0.9f, loading.progress + 0.1f);
@@ -48,7 +53,7 @@ namespace UnityEngine
             foreach (MonoBehaviour m in live.Where(m => Live(m) && m.GetComponent<Animator>() is Animator a && a.enabled)) Call(m, "OnAnimatorIK", null);
             foreach (Invocation i in invokes.ToArray())
             {
-                while (invokes.Contains(i) && i.due <= Time.time)
+                while (invokes.Contains(i) && Due(i.due))
                 {
                     if (!i.owner) { invokes.Remove(i); break; }
                     if (i.repeat > 0) i.due += i.repeat; else invokes.Remove(i);
@@ -57,7 +62,7 @@ namespace UnityEngine
             }
             foreach (Coroutine c in coroutines.ToArray()) c.Resume();
             coroutines.RemoveAll(c => c.done);
-            foreach (var d in destroyQueue.ToArray().Where(d => d.due <= Time.time))
+            foreach (var d in destroyQueue.ToArray().Where(d => Due(d.due)))
             {
                 destroyQueue.Remove(d);
                 DestroyNow(d.obj);
@@ -73,7 +78,7 @@ namespace UnityEngine
             PlayerPrefs.DeleteAll();
             activeScene = pendingScene = -1;
             loading = null;
-            Time.time = 0; Time.timeScale = 1; AudioListener.pause = false;
+            Time.time = 0; clock = 0; Time.timeScale = 1; AudioListener.pause = false;
             Application.quitRequested = false;
             Application.lastURL = null;
             Application.platform = RuntimePlatform.LinuxPlayer;
@@ -211,7 +216,7 @@ namespace UnityEngine
             if (!owner || !owner.gameObject.activeInHierarchy) { done = true; return; }
             if (steppedFrame == Engine.frameCount) return;
             object wait = routine.Current;
-            bool ready = wait is WaitForSeconds ? Time.time >= resumeAt - 0.0001f
+            bool ready = wait is WaitForSeconds ? Engine.Due(resumeAt)
                 : wait is AsyncOperation op ? op.isDone
                 : wait is Coroutine inner ? inner.done
                 : true;

@@ -93,9 +93,10 @@ namespace UnityEngine
             if (c is MonoBehaviour m && activeInHierarchy) Engine.Wake(m);
         }
 
-        public T AddComponent<T>() where T : Component, new()
+        public T AddComponent<T>() where T : Component, new() { return (T)AddComponent(typeof(T)); }
+        public Component AddComponent(Type componentType)
         {
-            T c = new T();
+            Component c = (Component)Activator.CreateInstance(componentType, true);
             Attach(c);
             return c;
         }
