@@ -40,6 +40,12 @@ public abstract class GameTest : IDisposable
         DataHandler.Instance.Data = data;
     }
 
+    /// <summary>Sets a field the inspector would fill, private ones included.</summary>
+    protected static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
     protected static T Make<T>(string name, Action<T> setup = null, GameObject parent = null) where T : Component, new()
     {
         return Scenes.Make(name, setup, parent);
