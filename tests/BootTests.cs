@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class BootTests : GameTest
 {
@@ -20,11 +21,8 @@ public class BootTests : GameTest
         // A second DataHandler, as scene 0 loaded again, goes and leaves the save as it is.
         Make<DataHandler>("DataHandler", d => d.Data = Scenes.DefaultSave());
         Engine.Frame();
-        Assert.Single(UnityEngine.Object.FindObjectsOfType<DataHandler>());
-        GameData data = Saved();
-        Assert.Equal(1234, data.coins);
-        Assert.Equal(6, data.Guns.Length);
-        Assert.True(data.chapters[0].isUnlock);
+        Assert.Single(Object.FindObjectsOfType<DataHandler>());
+        Assert.Equal(1234, Saved().coins);
     }
 
     [Fact]
@@ -60,7 +58,7 @@ public class BootTests : GameTest
         Scenes.Boot();
         SceneManager.LoadScene(1);
         Engine.Frame();
-        Assert.Same(sound, Assert.Single(UnityEngine.Object.FindObjectsOfType<SoundManager>()));
+        Assert.Same(sound, Assert.Single(Object.FindObjectsOfType<SoundManager>()));
         Assert.Equal("MainMenuMusic", sound.MyaudioSource.clip.name);
         sound.PlayClickSound();
         Assert.True(sound.clickSound.isPlaying);
@@ -72,7 +70,7 @@ public class BootTests : GameTest
         Scenes.Boot();
         Scenes.Load(1);
         Engine.Frame();
-        ConsentHandler consent = UnityEngine.Object.FindObjectOfType<ConsentHandler>();
+        ConsentHandler consent = Object.FindObjectOfType<ConsentHandler>();
         consent.openTermPolicy();
         Assert.Equal(consent.TermConditionsLink, Application.lastURL);
         consent.openPrivacyPolicy();

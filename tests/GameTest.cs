@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -10,6 +11,7 @@ using Xunit;
 /// <summary>A fresh player for each test: no objects, no prefs, an empty data folder.</summary>
 public abstract class GameTest : IDisposable
 {
+    protected const string Product = "com.play.io.police.moto.bike.gangster.chase.games.";
     readonly string folder = Directory.CreateTempSubdirectory("game").FullName;
 
     protected GameTest()
@@ -44,6 +46,17 @@ public abstract class GameTest : IDisposable
     protected static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    /// <summary>Fills the empty object and component fields as the scene holds them: a panel named after
+    /// the field, inactive for an object, active with the component otherwise.</summary>
+    public static void Fill(object target)
+    {
+        foreach (FieldInfo f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => f.GetValue(target) == null))
+        {
+            if (f.FieldType == typeof(GameObject)) f.SetValue(target, Panel(f.Name));
+            else if (typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(Transform)) f.SetValue(target, Panel(f.Name, true).AddComponent(f.FieldType));
+        }
     }
 
     protected static T Make<T>(string name, Action<T> setup = null, GameObject parent = null) where T : Component, new()

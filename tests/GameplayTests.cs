@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -18,20 +17,21 @@ public class GameplayTests : GameTest
     {
         GameObject car = Thing("Enemy", at, null, typeof(Rigidbody), typeof(RCC_CarControllerV3), typeof(RCC_AICarController), typeof(bl_MiniMapItem));
         car.GetComponent<bl_MiniMapItem>().Marker = Panel("Marker", true);
-        GameObject gangsters = Thing("Gangsters", at, car);
-        Thing("Gangster1", at, gangsters);
-        Thing("Gangster2", at, gangsters);
+        GameObject gangsters = Panel("Gangsters", true, car);
+        Panel("Gangster1", false, gangsters);
+        Panel("Gangster2", false, gangsters);
         CheckDistance check = car.AddComponent<CheckDistance>();
         check.m_VehicalType = type;
         check.isHelicopter = helicopter;
         check.Player = LevelManager.Instance.PlayerMain.transform;
         check.Biker = Panel("Biker", true);
         check.Helecopter = car;
-        check.HelicopterGun = Thing("Gun", at + Vector3.up * 20, car);
-        HelicopterHealthScript health = Thing("Body", at, car).AddComponent<HelicopterHealthScript>();
+        check.HelicopterGun = Panel("Gun", true, car);
+        check.HelicopterGun.transform.position = at + Vector3.up * 20;
+        HelicopterHealthScript health = Panel("Body", true, car).AddComponent<HelicopterHealthScript>();
         health.flush = Panel("Flush");
         health.Explosion = Panel("Explosion");
-        foreach (Transform t in new[] { car.transform }.Concat(Enumerable.Range(0, car.transform.childCount).Select(car.transform.GetChild))) t.gameObject.SetActive(true);
+        car.SetActive(true);
         return check;
     }
 

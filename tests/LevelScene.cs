@@ -38,24 +38,11 @@ public static class LevelScene
             m.Mode2Levels = Levels("Mode2");
             m.Canvas = new[] { Scenes.Make<CanvasGroup>("Hud") };
             m.rt = new RenderTexture();
-            m.BikeExitBtn = Scenes.Panel("BikeExit");
-            m.BikeSpawnBtn = Scenes.Panel("BikeSpawn", true);
-            m.playerInstruction = Scenes.Panel("PlayerInstruction");
-            m.arrow = Scenes.Panel("Arrow");
-            m.feedbackdilog = Scenes.Panel("Feedback", true);
-            m.note = Scenes.Panel("Note");
             m.Instruction = new[] { "Next car", "Last car" };
-            m.Game_Elements = new Game_Dialogues
-            {
-                LevelComplete = Scenes.Panel("LevelComplete"), FinalComplete = Scenes.Panel("FinalComplete"), LevelFailed = Scenes.Panel("LevelFailed"),
-                Instruction_Panel = Scenes.Panel("Instruction"), ScoreUploadDilod = Scenes.Panel("ScoreUploaded"), LoadingScreen = Scenes.Panel("LoadingScreen"),
-                Timer = Scenes.Panel("Timer"), Timer_txt = Scenes.Make<Text>("TimerText"), InstructionText = Scenes.Make<Text>("InstructionText"),
-            };
-            m.SFX_Elements = new SFX_Objects
-            {
-                Background_SFX = Scenes.Panel("BackgroundSfx", true), FXAudioSource = Scenes.Make<AudioSource>("Fx"),
-                LevelCompleteSFX = new AudioClip { name = "complete" }, LevelFailedSFX = new AudioClip { name = "failed" }, CoundDownSFX = Scenes.Panel("CountDown"),
-            };
+            m.Game_Elements = new Game_Dialogues();
+            m.SFX_Elements = new SFX_Objects { LevelCompleteSFX = new AudioClip(), LevelFailedSFX = new AudioClip() };
+            foreach (object part in new object[] { m, m.Game_Elements, m.SFX_Elements }) GameTest.Fill(part);
+            m.feedbackdilog.SetActive(true);
             setup?.Invoke(m);
         });
     }

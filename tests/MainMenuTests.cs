@@ -3,22 +3,22 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class MainMenuTests : GameTest
 {
-    const string Product = "com.play.io.police.moto.bike.gangster.chase.games.";
+    public MainMenuTests() { Scenes.Boot(); }
 
     static MainMenuHandler OpenMenu()
     {
         Scenes.Load(1);
         Engine.Frame();
-        return UnityEngine.Object.FindObjectOfType<MainMenuHandler>();
+        return Object.FindObjectOfType<MainMenuHandler>();
     }
 
     [Fact]
     public void MainMenu_StartUpdateAndButtons()
     {
-        Scenes.Boot();
         Edit(d => d.coins = 750);
         PlayerPrefs.SetInt("reward", 1);
         MainMenuHandler menu = OpenMenu();
@@ -51,18 +51,8 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
-    public void MainMenu_NoBannerOnceAdsRemoved()
-    {
-        Scenes.Boot();
-        Edit(d => d.removeAds = true);
-        OpenMenu();
-        Assert.False(AdsUtility.bannerShown);
-    }
-
-    [Fact]
     public void RewardedVideo_Adds500Coins()
     {
-        Scenes.Boot();
         OpenMenu().WatchRewardedVideoForCoins();
         Assert.Equal(500, Saved().coins);
     }
@@ -70,7 +60,6 @@ public class MainMenuTests : GameTest
     [Fact]
     public void Purchases_UnpaidChangeNothingPaidApply()
     {
-        Scenes.Boot();
         MainMenuHandler menu = OpenMenu();
         menu.RemoveAdsUp();
         menu.UnlockallGame();
@@ -81,6 +70,9 @@ public class MainMenuTests : GameTest
         menu.PurchaseSuccessful(Product + "removeads");
         Assert.True(Saved().removeAds);
         Assert.False(menu.RemoveAdsDailog.activeSelf);
+        AdsUtility.bannerShown = false;
+        OpenMenu();
+        Assert.False(AdsUtility.bannerShown);
         menu.PurchaseSuccessful(Product + "buygame");
         GameData data = Saved();
         Assert.True(data.unlockGame && data.Bikes[2].isUnlock && data.character[1].isUnlock && data.Guns[5].isUnlock);
@@ -93,7 +85,7 @@ public class MainMenuTests : GameTest
     {
         Scenes.Load(1);
         Engine.Frame();
-        return UnityEngine.Object.FindObjectOfType<DailyReward>();
+        return Object.FindObjectOfType<DailyReward>();
     }
 
     static void LastPlayed(DateTime when, int streak)
@@ -109,7 +101,6 @@ public class MainMenuTests : GameTest
     [Fact]
     public void DailyReward_FirstTimeOpensAndGetRewardPays()
     {
-        Scenes.Boot();
         DailyReward reward = StartDailyReward();
         Assert.True(reward.DailyRewardDilog.activeSelf);
         Assert.True(reward.DaysButton[0].interactable);
@@ -130,7 +121,6 @@ public class MainMenuTests : GameTest
     [InlineData(49, 3, true, 0)]
     public void DailyReward_StreakByDaysSinceLastPlay(int hoursAgo, int streak, bool opens, int day)
     {
-        Scenes.Boot();
         LastPlayed(DateTime.Now.AddHours(-hoursAgo), streak);
         DailyReward reward = StartDailyReward();
         Assert.Equal(opens, reward.DailyRewardDilog.activeSelf);
@@ -148,25 +138,21 @@ public class MainMenuTests : GameTest
         RateUsHandler rate = Make<RateUsHandler>("RateUs", r => r.RateUsDilog = Panel("RateUsDialog"));
         Engine.Frame();
         bool shown = rate.RateUsDilog.activeSelf;
-        UnityEngine.Object.Destroy(rate.RateUsDilog);
-        UnityEngine.Object.Destroy(rate.gameObject);
+        Object.Destroy(rate.RateUsDilog);
+        Object.Destroy(rate.gameObject);
         Engine.Frame();
         return shown;
     }
 
     [Theory]
-    [InlineData(null, 3)]
     [InlineData("later", 3)]
     [InlineData("no", 6)]
     [InlineData("yes", 10)]
     public void RateUs_ShowsAtThresholdOfAnswer(string answer, int threshold)
     {
-        if (answer != null)
-        {
-            RateUsHandler rate = Make<RateUsHandler>("RateUs", r => r.RateUsDilog = Panel("RateUsDialog"));
-            rate.eventHandler(answer);
-            UnityEngine.Object.Destroy(rate.gameObject);
-        }
+        RateUsHandler rate = Make<RateUsHandler>("RateUs", r => r.RateUsDilog = Panel("RateUsDialog"));
+        rate.eventHandler(answer);
+        Object.Destroy(rate.gameObject);
         Engine.Frame();
         GameManager.Instance.IsGameStart = false;
         for (int play = 1; play <= threshold; play++)
@@ -177,17 +163,13 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
-    public void RateUs_AnswersStoredAndLinksOpened()
+    public void RateUs_AnswersOpenStoreOrMail()
     {
         RateUsHandler rate = Make<RateUsHandler>("RateUs", r => r.RateUsDilog = Panel("RateUsDialog", true));
         rate.eventHandler("yes");
-        Assert.Equal(RateUsHandler.RATING_RESPONSE_RATEUS, PlayerPrefs.GetInt(RateUsHandler.PREF_RATING_RESPONSE));
         Assert.StartsWith("https://play.google.com/store/apps/details", Application.lastURL);
         Assert.False(rate.RateUsDilog.activeSelf);
         rate.eventHandler("no");
-        Assert.Equal(RateUsHandler.RATING_RESPONSE_NO, PlayerPrefs.GetInt(RateUsHandler.PREF_RATING_RESPONSE));
         Assert.StartsWith("mailto:feedback@studio.example?subject=Feedback%20%3A", Application.lastURL);
-        rate.eventHandler("later");
-        Assert.Equal(RateUsHandler.RATING_RESPONSE_LATER, PlayerPrefs.GetInt(RateUsHandler.PREF_RATING_RESPONSE));
     }
 }

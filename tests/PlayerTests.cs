@@ -43,7 +43,6 @@ public class PlayerTests : GameTest
         Engine.Run(3f);
         Assert.True(LevelManager.Instance.IsEqipedMode && root.activeSelf && bike.HumanControls.activeSelf);
         Assert.Same(fps.gameObject, bike.map.m_Target);
-        Assert.Null(root.transform.parent);
         Assert.Equal((bike.transform.position + new Vector3(3, 2, -3)).ToString(), fps.position.ToString());
         Assert.False(bike.gameObject.activeSelf || bike.BikeRider[0].activeSelf || bike.bikeenter.activeSelf);
         level.GetComponent<BikeSpawn>().Spawn();

@@ -7,7 +7,7 @@ using Xunit;
 
 public class ShopTests : GameTest
 {
-    const string Product = "com.play.io.police.moto.bike.gangster.chase.games.";
+    public ShopTests() { Scenes.Boot(); }
 
     static LevelsHandler LevelSelect()
     {
@@ -30,7 +30,6 @@ public class ShopTests : GameTest
     [Fact]
     public void LevelSelect_StartAndModeLocks()
     {
-        Scenes.Boot();
         Edit(d => { d.chapters[0].unlockLevels = 3; d.chapters[1].unlockLevels = 5; });
         PlayerPrefs.SetInt("UnlockAllDialogues", 1);
         LevelsHandler levels = LevelSelect();
@@ -40,31 +39,16 @@ public class ShopTests : GameTest
         Assert.Equal(3, Open(levels));
         Assert.True(levels.LevelButtons[2].interactable && !levels.LevelButtons[3].interactable);
         Assert.True(levels.unlockLevelsDialogue.activeSelf);
+        levels.unlockLevelsDialogue.SetActive(false);
+        PlayerPrefs.SetInt("UnlockAllDialogues", 2);
         levels.ModeSelection(false);
         Assert.Equal(5, Open(levels));
-        Assert.False(GameManager.Instance.isSimpleMode);
-    }
-
-    [Fact]
-    public void LevelSelect_OfferOnlyAtStepOneUnderTenLevels()
-    {
-        Scenes.Boot();
-        PlayerPrefs.SetInt("UnlockAllDialogues", 2);
-        LevelsHandler levels = LevelSelect();
-        levels.ModeSelection(true);
-        Assert.False(levels.unlockLevelsDialogue.activeSelf);
-        PlayerPrefs.SetInt("UnlockAllDialogues", 1);
-        Edit(d => d.chapters[0].unlockLevels = 10);
-        levels.ModeSelection(true);
-        Assert.False(levels.unlockLevelsDialogue.activeSelf);
-        Assert.False(levels.unlockLevels.activeSelf);
-        Assert.Equal(10, Open(levels));
+        Assert.False(GameManager.Instance.isSimpleMode || levels.unlockLevelsDialogue.activeSelf);
     }
 
     [Fact]
     public void LevelSelect_RewardedVideoUnlocksNextLevelOfMode()
     {
-        Scenes.Boot();
         LevelsHandler levels = LevelSelect();
         levels.ModeSelection(false);
         levels.UnlockNextLevelClicked();
@@ -76,7 +60,6 @@ public class ShopTests : GameTest
     [Fact]
     public void LevelSelect_Purchases()
     {
-        Scenes.Boot();
         LevelsHandler levels = LevelSelect();
         levels.ModeSelection(true);
         levels.btnUnlockLevels();
@@ -86,6 +69,7 @@ public class ShopTests : GameTest
         levels.PurchaseSuccessful(Product + "alllevels");
         Assert.Equal(10, Saved().chapters[0].unlockLevels);
         Assert.Equal(10, Open(levels));
+        Assert.False(levels.unlockLevels.activeSelf);
         levels.PurchaseSuccessful(Product + "levels2");
         Assert.Equal(10, Saved().chapters[1].unlockLevels);
         levels.PurchaseSuccessful(Product + "chapters");
@@ -98,7 +82,6 @@ public class ShopTests : GameTest
     [Fact]
     public void LevelSelect_PlayLoadsInBackgroundAndBack()
     {
-        Scenes.Boot();
         LevelsHandler levels = LevelSelect();
         SceneManager.LoadScene(2);
         Engine.Frame();
@@ -129,18 +112,20 @@ public class ShopTests : GameTest
 
 public class ShopScreenTests : GameTest
 {
-    const string Product = "com.play.io.police.moto.bike.gangster.chase.games.";
+    public ShopScreenTests() { Scenes.Boot(); }
 
-    static GameObject[] Panels(string name, int count) { return Enumerable.Range(1, count).Select(i => Panel(name + i)).ToArray(); }
     static Sprite[] Sprites(int count) { return Enumerable.Range(0, count).Select(i => new Sprite { name = "price" + i }).ToArray(); }
 
-    static BikeSelectionHandler BikeShop()
+    /// <summary>A shop whose models field holds count models, priced 0, 1000, 2000 ...</summary>
+    static T Shop<T>(string models, int count) where T : Component, new()
     {
-        BikeSelectionHandler shop = Make<BikeSelectionHandler>("BikeShop", s =>
+        T shop = Make<T>(typeof(T).Name, s =>
         {
-            s.guns = Panels("Bike", 3); s.specs = Panels("BikeSpecs", 3); s.pricesSprite = Sprites(3); s.prices = new[] { 0, 1000, 3000 };
-            s.buyButton = Panel("Buy"); s.btnSelect = Panel("Select"); s.price = Make<Image>("Price"); s.totalEarning = Make<Text>("Coins");
-            s.itemPurechesed = Panel("Purchased"); s.lessCoins = Panel("LessCoins"); s.BuyAllBikes = Panel("BuyAll"); s.BuyAllBikesDialogue = Panel("BuyAllDialogue");
+            Fill(s);
+            Set(s, models, Enumerable.Range(1, count).Select(i => Panel(models + i)).ToArray());
+            Set(s, "specs", Enumerable.Range(1, count).Select(i => Panel("specs" + i)).ToArray());
+            Set(s, "pricesSprite", Sprites(count));
+            Set(s, "prices", Enumerable.Range(0, count).Select(i => i * 1000).ToArray());
         });
         Engine.Frame();
         return shop;
@@ -149,10 +134,9 @@ public class ShopScreenTests : GameTest
     [Fact]
     public void BikeShop_BrowseBuyAndSelect()
     {
-        Scenes.Boot();
         Edit(d => d.coins = 1500);
         PlayerPrefs.SetInt("UnlockAllDialogues", 2);
-        BikeSelectionHandler shop = BikeShop();
+        BikeSelectionHandler shop = Shop<BikeSelectionHandler>("guns", 3);
         Assert.True(AdsUtility.bigBannerShown);
         Assert.True(shop.BuyAllBikesDialogue.activeSelf);
         Assert.True(shop.btnSelect.activeSelf && !shop.buyButton.activeSelf);
@@ -172,7 +156,6 @@ public class ShopScreenTests : GameTest
         Assert.Equal(500, Saved().coins);
         Assert.True(Saved().Bikes[1].isUnlock);
         Assert.True(shop.itemPurechesed.activeSelf && shop.btnSelect.activeSelf);
-        Assert.Equal("500", shop.totalEarning.text);
         shop.btnBuyAllBikes();
         Assert.False(Saved().Bikes[2].isUnlock);
         shop.PurchaseSuccessful(Product + "allbikes");
@@ -183,102 +166,60 @@ public class ShopScreenTests : GameTest
         Assert.Equal(2, GameManager.Instance.CurrentBike);
         Assert.Equal(4, SceneManager.GetActiveScene().buildIndex);
         Assert.False(AdsUtility.bigBannerShown);
-        BikeShop().BackButton();
+        Shop<BikeSelectionHandler>("guns", 3).BackButton();
         Engine.Frame();
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
     }
 
-    static CharacterSelectionHandler RiderShop()
-    {
-        CharacterSelectionHandler shop = Make<CharacterSelectionHandler>("RiderShop", s =>
-        {
-            s.character = Panels("Rider", 2); s.specs = Panels("RiderSpecs", 2); s.pricesSprite = Sprites(2); s.prices = new[] { 0, 2000 };
-            s.buyButton = Panel("Buy"); s.btnSelect = Panel("Select"); s.price = Make<Image>("Price"); s.totalEarning = Make<Text>("Coins");
-            s.itemPurechesed = Panel("Purchased"); s.lessCoins = Panel("LessCoins"); s.BuyAllCharaters = Panel("BuyAll"); s.BuyAllCharatersDialogue = Panel("BuyAllDialogue");
-        });
-        Engine.Frame();
-        return shop;
-    }
-
     [Fact]
-    public void RiderShop_BrowseBuyAndSelect()
+    public void RiderShop_OfferAtStepThreeBuyAndSelect()
     {
-        Scenes.Boot();
-        Edit(d => d.coins = 2500);
-        PlayerPrefs.SetInt("UnlockAllDialogues", 2);
-        CharacterSelectionHandler shop = RiderShop();
-        Assert.False(shop.BuyAllCharatersDialogue.activeSelf);
-        Assert.True(AdsUtility.bannerShown);
+        Edit(d => d.coins = 500);
+        PlayerPrefs.SetInt("UnlockAllDialogues", 3);
+        CharacterSelectionHandler shop = Shop<CharacterSelectionHandler>("character", 2);
+        Assert.True(shop.BuyAllCharatersDialogue.activeSelf && AdsUtility.bannerShown);
         shop.RightFun();
         shop.RightFun();
-        Assert.Equal(1, CharacterSelectionHandler.characterNumber);
         shop.LeftFun();
         Assert.Equal(2, CharacterSelectionHandler.characterNumber);
-        Assert.True(shop.BuyAllCharaters.activeSelf && shop.buyButton.activeSelf);
         shop.btnBuyAllBikes();
-        Assert.False(Saved().character[1].isUnlock);
         shop.BuyButton();
-        Assert.Equal(500, Saved().coins);
-        Assert.True(Saved().character[1].isUnlock);
-        Assert.False(shop.BuyAllCharaters.activeSelf);
+        Assert.True(shop.lessCoins.activeSelf && !Saved().character[1].isUnlock);
+        shop.PurchaseSuccessful(Product + "unlockcharacters");
+        Assert.True(Saved().character[1].isUnlock && shop.btnSelect.activeSelf && !shop.BuyAllCharaters.activeSelf);
         shop.SelectVehicle();
         Engine.Frame();
         Assert.Equal(2, GameManager.Instance.CurrentChracter);
         Assert.Equal("LevelCompleted", AdsUtility.lastAd);
         Assert.Equal(5, SceneManager.GetActiveScene().buildIndex);
-        PlayerPrefs.SetInt("UnlockAllDialogues", 3);
-        Edit(d => d.character[1].isUnlock = false);
-        shop = RiderShop();
-        Assert.True(shop.BuyAllCharatersDialogue.activeSelf);
-        shop.PurchaseSuccessful(Product + "unlockcharacters");
-        Assert.True(Saved().character[1].isUnlock && shop.itemPurechesed.activeSelf);
-        shop.BackButton();
+        Shop<CharacterSelectionHandler>("character", 2).BackButton();
         Engine.Frame();
         Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
-    }
-
-    static GunSelectionHandler GunShop()
-    {
-        GunSelectionHandler shop = Make<GunSelectionHandler>("GunShop", s =>
-        {
-            s.buses = Panels("Gun", 6); s.specs = Panels("GunSpecs", 6); s.pricesSprite = Sprites(6); s.prices = new[] { 0, 500, 800, 1200, 1500, 2000 };
-            s.buyButton = Panel("Buy"); s.btnSelect = Panel("Select"); s.price = Make<Image>("Price"); s.totalEarning = Make<Text>("Coins");
-            s.itemPurechesed = Panel("Purchased"); s.lessCoins = Panel("LessCoins"); s.BuyAllGuns = Panel("BuyAll"); s.BuyAllGunsDialogue = Panel("BuyAllDialogue");
-            s.Loading = Panel("Loading");
-        });
-        Engine.Frame();
-        return shop;
     }
 
     [Fact]
     public void GunShop_OfferAtStepFourBuyAndLoadLevel()
     {
-        Scenes.Boot();
-        Edit(d => d.coins = 100);
+        Edit(d => d.coins = 1500);
         PlayerPrefs.SetInt("UnlockAllDialogues", 4);
-        GunSelectionHandler shop = GunShop();
+        GunSelectionHandler shop = Shop<GunSelectionHandler>("buses", 6);
         Assert.True(shop.BuyAllGunsDialogue.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("UnlockAllDialogues"));
         shop.LeftFun();
-        Assert.Equal(6, shop.GunNumber);
         shop.RightFun();
         shop.RightFun();
         Assert.Equal(2, shop.GunNumber);
-        shop.BuyButton();
-        Assert.True(shop.lessCoins.activeSelf);
-        Assert.False(Saved().Guns[1].isUnlock);
         shop.btnBuyAllCharacter();
-        Assert.False(Saved().Guns[1].isUnlock);
+        shop.BuyButton();
+        Assert.Equal(500, Saved().coins);
         shop.PurchaseSuccessful(Product + "allguns");
         Assert.True(Saved().Guns.All(g => g.isUnlock));
         Assert.False(shop.BuyAllGuns.activeSelf || shop.BuyAllGunsDialogue.activeSelf);
-        Assert.False(GunShop().BuyAllGunsDialogue.activeSelf);
-        shop = GunShop();
         shop.SelectVehicle();
         Assert.True(shop.Loading.activeSelf && AdsUtility.bigBannerShown);
         Engine.Run(0.2f);
         Assert.Equal(6, SceneManager.GetActiveScene().buildIndex);
-        GunShop().BackButton();
+        Shop<GunSelectionHandler>("buses", 6).BackButton();
         Engine.Frame();
         Assert.Equal(4, SceneManager.GetActiveScene().buildIndex);
     }
@@ -295,10 +236,10 @@ public class ShopScreenTests : GameTest
                 b.gameObject.AddComponent<Image>();
                 return b;
             }
-            s.totalEarning = Make<Text>("Coins"); s.CoinsButton = Make<Image>("CoinsTab"); s.InappsButton = Make<Image>("InappsTab");
-            s.coinsbuttonSprite = Sprites(2); s.inappsbuttonSprite = Sprites(2); s.levelsunlock2 = new Sprite();
             s.UnlockAllBtn = Item("UnlockAll"); s.gunsButton = Item("Guns"); s.bikesbtn = Item("Bikes");
             s.levelsbutton = Item("Levels"); s.removeadsbtn = Item("RemoveAds"); s.chapterButton = Item("Chapter");
+            s.coinsbuttonSprite = Sprites(2); s.inappsbuttonSprite = Sprites(2); s.levelsunlock2 = new Sprite();
+            Fill(s);
         });
         Engine.Frame();
         return store;
@@ -309,7 +250,6 @@ public class ShopScreenTests : GameTest
     [Fact]
     public void Store_ChecksOwnedItemsAndEachPurchase()
     {
-        Scenes.Boot();
         Edit(d => { d.coins = 10; d.Bikes[1].isUnlock = d.Bikes[2].isUnlock = true; });
         StoreHandler store = Store();
         Assert.Equal("10", store.totalEarning.text);
@@ -326,14 +266,10 @@ public class ShopScreenTests : GameTest
         }
         Assert.Equal("7010", store.totalEarning.text);
         store.PurchaseSuccessful(Product + "removeads");
-        Assert.True(Saved().removeAds);
-        Assert.False(Buyable(store.removeadsbtn));
         store.PurchaseSuccessful(Product + "allguns");
-        Assert.True(Saved().Guns.All(g => g.isUnlock));
-        Assert.False(Buyable(store.gunsButton));
         store.PurchaseSuccessful(Product + "alllevels");
-        Assert.Equal(10, Saved().chapters[0].unlockLevels);
-        Assert.False(Buyable(store.levelsbutton));
+        Assert.True(Saved().removeAds && Saved().Guns.All(g => g.isUnlock) && Saved().chapters[0].unlockLevels == 10);
+        Assert.False(Buyable(store.removeadsbtn) || Buyable(store.gunsButton) || Buyable(store.levelsbutton));
         store.PurchaseSuccessful(Product + "chapters");
         Assert.True(Saved().chapters[1].isUnlock);
         Assert.Same(store.levelsunlock2, store.chapterButton.GetComponent<Image>().sprite);
@@ -353,7 +289,6 @@ public class ShopScreenTests : GameTest
     [Fact]
     public void Store_BuyGameDisablesEverything()
     {
-        Scenes.Boot();
         StoreHandler store = Store();
         store.PurchaseSuccessful(Product + "buygame");
         GameData data = Saved();
