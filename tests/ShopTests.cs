@@ -25,6 +25,13 @@ public class ShopTests : GameTest
         return levels;
     }
 
+    static LevelsHandler OpenLevelSelect()
+    {
+        SceneManager.LoadScene(2);
+        Engine.Frame();
+        return LevelSelect();
+    }
+
     static int Open(LevelsHandler levels) { return levels.LevelButtons.Count(b => b.interactable); }
 
     [Fact]
@@ -82,10 +89,7 @@ public class ShopTests : GameTest
     [Fact]
     public void LevelSelect_PlayLoadsInBackgroundAndBack()
     {
-        LevelsHandler levels = LevelSelect();
-        SceneManager.LoadScene(2);
-        Engine.Frame();
-        levels = LevelSelect();
+        LevelsHandler levels = OpenLevelSelect();
         levels.PlayLevel(4);
         Assert.Equal(4, GameManager.Instance.CurrentLevel);
         Assert.Equal(1, GameManager.Instance.SessionStatus);
@@ -95,11 +99,10 @@ public class ShopTests : GameTest
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
         Engine.Run(0.1f);
         Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
-        levels = LevelSelect();
-        levels.BackBtn();
+        OpenLevelSelect().BackBtn();
         Engine.Frame();
-        Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
-        levels = LevelSelect();
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        levels = OpenLevelSelect();
         Application.platform = RuntimePlatform.Android;
         Input.held.Add(KeyCode.Escape);
         Engine.Frame();

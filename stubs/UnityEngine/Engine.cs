@@ -90,7 +90,7 @@ namespace UnityEngine
 
         internal static void Load(int index)
         {
-            Debug.Log("Loading scene " + index);
+            if (pendingScene != index) Debug.Log("Loading scene " + index);
             pendingScene = index;
         }
 
