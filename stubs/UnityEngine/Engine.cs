@@ -16,7 +16,7 @@ namespace UnityEngine
         public const float FrameTime = 0.02f;
         /// <summary>Builds the objects of a scene by build index; set by the host.</summary>
         public static Action<int> SceneLoader;
-        public static int frameCount;
+        internal static int frameCount;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
