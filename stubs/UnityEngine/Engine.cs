@@ -157,23 +157,33 @@ namespace UnityEngine
             if (m && m.enabled && m.gameObject.activeInHierarchy) Call(m, "OnEnable", null);
         }
 
+        static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
+
         /// <summary>Calls a script's method by name, private ones included; a method that returns
         /// IEnumerator runs as a coroutine. Gives false when the script has no such method.</summary>
         internal static bool Call(MonoBehaviour m, string name, object[] args)
         {
-            for (Type t = m.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+            var key = (m.GetType(), name, args != null);
+            if (!methods.TryGetValue(key, out MethodInfo method)) methods[key] = method = Find(key.Item1, name, args != null);
+            if (method == null) return false;
+            object result;
+            try { result = method.Invoke(m, method.GetParameters().Length == 0 ? null : args); }
+            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+            if (result is IEnumerator routine) StartCoroutine(m, routine);
+            return true;
+        }
+
+        // The most derived script class's method of that name; one taking the argument wins over one without.
+        static MethodInfo Find(Type type, string name, bool hasArg)
+        {
+            for (Type t = type; t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-                MethodInfo method = t.GetMethods(flags).Where(x => x.Name == name && x.GetParameters().Length <= (args == null ? 0 : 1))
+                MethodInfo method = t.GetMethods(flags).Where(x => x.Name == name && x.GetParameters().Length <= (hasArg ? 1 : 0))
                     .OrderByDescending(x => x.GetParameters().Length).FirstOrDefault();
-                if (method == null) continue;
-                object result;
-                try { result = method.Invoke(m, method.GetParameters().Length == 0 ? null : args); }
-                catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
-                if (result is IEnumerator routine) StartCoroutine(m, routine);
-                return true;
+                if (method != null) return method;
             }
-            return false;
+            return null;
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
