@@ -35,10 +35,10 @@ public partial class Bike_Runner : MonoBehaviour
         if (rotate)
         {
             print("rotate");
-            LeftWheel.transform.Rotate(Time.time * 500f, 0, 0);
-            RightWheel.transform.Rotate(Time.time * 500f, 0, 0);
-            LeftWheel1.transform.Rotate(Time.time * 500f, 0, 0);
-            RightWheel1.transform.Rotate(Time.time * 500f, 0, 0);
+            LeftWheel.transform.Rotate(Time.deltaTime * 500f, 0, 0);
+            RightWheel.transform.Rotate(Time.deltaTime * 500f, 0, 0);
+            LeftWheel1.transform.Rotate(Time.deltaTime * 500f, 0, 0);
+            RightWheel1.transform.Rotate(Time.deltaTime * 500f, 0, 0);
         }
     }
 
@@ -82,21 +82,21 @@ public partial class Bike_Runner : MonoBehaviour
 
         if (other.gameObject.tag == "opp1tag")
         {
-            if (PlayerPrefs.GetInt("SingleBonus", 20) == 0)
+            if (PlayerPrefs.GetInt("SingleBonus", 0) == 0)
             {
                 GameManager.Instance.gameOver();
             }
         }
         if (other.gameObject.tag == "oppHelicoptertag")
         {
-            if (PlayerPrefs.GetInt("SingleBonus", 20) == 0)
+            if (PlayerPrefs.GetInt("SingleBonus", 0) == 0)
             {
                 GameManager.Instance.gameOver();
             }
         }
         if (other.gameObject.tag == "oppbar")
         {
-            if (PlayerPrefs.GetInt("SingleBonus", 20) == 0)
+            if (PlayerPrefs.GetInt("SingleBonus", 0) == 0)
             {
                 GameManager.Instance.gameOver();
             }

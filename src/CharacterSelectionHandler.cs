@@ -130,8 +130,11 @@ public class CharacterSelectionHandler : MonoBehaviour, IGSSInAppPurchases
 	{
         SoundManager.Instance.PlayClickSound();
 		GameManager.Instance.CurrentChracter = characterNumber;
-        // The interstitial is requested before the next scene is loaded.
-        AdsUtility.showAd(AdType.LevelCompleted);
+        // The interstitial, unless ads were removed, is requested before the next scene is loaded.
+        if (!DataHandler.Instance.Data.removeAds)
+        {
+            AdsUtility.showAd(AdType.LevelCompleted);
+        }
         SceneManager.LoadScene(5);
 	}
 

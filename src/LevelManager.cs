@@ -261,8 +261,8 @@ public class LevelManager : MonoBehaviour
 			}
 			PlayerMain.transform.GetChild (BikeSelectionHandler.vehcileNumber - 1).gameObject.SetActive (true);
 			
-			PlayerMain.transform.GetChild (BikeSelectionHandler.vehcileNumber - 1).position = Levels [Current - 1].SpawnPoint.position;
-			PlayerMain.transform.GetChild (BikeSelectionHandler.vehcileNumber - 1).rotation = Levels [Current - 1].SpawnPoint.rotation;
+			PlayerMain.transform.GetChild (BikeSelectionHandler.vehcileNumber - 1).position = (GameManager.Instance.isSimpleMode ? Levels : Mode2Levels) [Current - 1].SpawnPoint.position;
+			PlayerMain.transform.GetChild (BikeSelectionHandler.vehcileNumber - 1).rotation = (GameManager.Instance.isSimpleMode ? Levels : Mode2Levels) [Current - 1].SpawnPoint.rotation;
 			
 
 		} else if (GameManager.Instance.isSimpleMode) {
@@ -378,13 +378,13 @@ public class LevelManager : MonoBehaviour
 		if (GameManager.Instance.GameStatus == "Loose") {		
 			Game_Elements.LevelFailed.SetActive (true);
            
-			AdsUtility.showAd (2);
+			ShowAds (2);
 			
 		} else {		
 			UpdateLevel ();
-			// The last level shows FinalComplete and adds no coins. Every other win adds 2000
-			// coins.
-			if (Current == Levels.Length) {			
+			// The mode's last level shows FinalComplete and adds no coins. Every other win adds
+			// 2000 coins.
+			if (Current == (GameManager.Instance.isSimpleMode ? Levels : Mode2Levels).Length) {			
 				Game_Elements.FinalComplete.SetActive (true);
 			} else {
 
@@ -395,7 +395,7 @@ public class LevelManager : MonoBehaviour
 
                 Game_Elements.LevelComplete.SetActive (true);
 			}
-			AdsUtility.showAd (2);
+			ShowAds (2);
 		}	
 		// Freezes the game behind the result panel. AdWait restores the time scale.
 		Time.timeScale = 0;
@@ -453,7 +453,7 @@ public class LevelManager : MonoBehaviour
         // Only finishing the highest unlocked level advances progress. Replaying an earlier level
         // changes nothing. On the final level, chapters[1] is unlocked instead.
         if (Current == levelCount) { 
-			if (Current < Levels.Length) {
+			if (Current < (GameManager.Instance.isSimpleMode ? Levels : Mode2Levels).Length) {
 			if (GameManager.Instance.isSimpleMode) {
 				DataHandler.Instance.Data.chapters [0].unlockLevels++;
 				} else {
@@ -482,7 +482,7 @@ public class LevelManager : MonoBehaviour
 	{
 		SoundManager.Instance.PlayClickSound ();
 		ispause = true;
-		AdsUtility.showAd (3);
+		ShowAds (3);
 		showNativeAd ();
 		// Time and audio both stop. ResumeGame restores both.
 		Time.timeScale = 0;
@@ -533,7 +533,7 @@ public class LevelManager : MonoBehaviour
 	public void NextLevel ()
 	{
 		SoundManager.Instance.PlayClickSound ();
-		if (Current != Levels.Length) {
+		if (Current != (GameManager.Instance.isSimpleMode ? Levels : Mode2Levels).Length) {
 			GameManager.Instance.CurrentLevel++;
 			GameManager.Instance.SessionStatus = 1;
 			Game_Elements.LoadingScreen.SetActive (true);

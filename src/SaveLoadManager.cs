@@ -107,7 +107,7 @@ public static class SaveLoadManager
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new GameDataBinder();
-            FileStream file = new FileStream(dataPath + "/" + fileName, FileMode.Open);
+            using FileStream file = new FileStream(dataPath + "/" + fileName, FileMode.Open);
             GameData data = new GameData();
             // A file holding something other than GameData gives null, as does a missing file, so
             // callers must handle null.

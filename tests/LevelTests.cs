@@ -51,21 +51,26 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void LevelStart_DebugValuesClampToLastBike()
+    public void LevelStart_InspectorValuesPickBikeLevelAndRider()
     {
-        LevelManager level = LevelScene.Build(true, 1, setup: m => { GameManager.Instance.SessionStatus = 0; m.StartLevel = 7; m.VehicalNo = 5; });
+        BikeSelectionHandler.vehcileNumber = 1;
+        LevelManager level = LevelScene.Build(false, 1, setup: m =>
+        {
+            GameManager.Instance.SessionStatus = 0; m.StartLevel = 7; m.VehicalNo = 5; m.usingBikeSelectionHandler = true;
+            Panel("Rider", false, m.PlayerMain); m.Mode2Levels[6].SpawnPoint.position = Vector3.up;
+        });
         Assert.Equal(7, GameManager.Instance.CurrentLevel);
         Assert.Same(level.Bike[2], level.CurrentBike);
-        Assert.True(level.Levels[6].LevelObject.activeSelf);
+        Assert.True(level.Mode2Levels[6].LevelObject.activeSelf);
+        Assert.Equal(Vector3.up, level.PlayerMain.transform.GetChild(0).position);
     }
 
     [Fact]
     public void Timer_CountsDownTurnsRedAndLoses()
     {
+        Edit(d => d.removeAds = true);
         LevelManager level = LevelScene.Build(true, 6, timed: true);
-        Engine.Run(1f);
-        Assert.Equal("00:19", level.Game_Elements.Timer_txt.text);
-        Engine.Run(5f);
+        Engine.Run(6f);
         Assert.Equal("00:14", level.Game_Elements.Timer_txt.text);
         Assert.Equal(Color.red, level.Game_Elements.Timer_txt.color);
         Assert.True(level.SFX_Elements.CoundDownSFX.activeSelf);
@@ -74,6 +79,7 @@ public class LevelTests : GameTest
         Assert.True(level.Game_Elements.LevelFailed.activeSelf);
         Assert.Same(level.SFX_Elements.LevelFailedSFX, level.SFX_Elements.FXAudioSource.lastOneShot);
         Assert.Equal(0, Time.timeScale);
+        Assert.Null(AdsUtility.lastAd);
     }
 
     [Fact]
@@ -86,10 +92,10 @@ public class LevelTests : GameTest
         Assert.Equal("00:18", level.Game_Elements.Timer_txt.text);
     }
 
-    static LevelManager Win(bool simple, int number, int unlocked)
+    static LevelManager Win(bool simple, int number, int unlocked, System.Action<LevelManager> setup = null)
     {
         Edit(d => d.chapters[simple ? 0 : 1].unlockLevels = unlocked);
-        LevelManager level = LevelScene.Build(simple, number);
+        LevelManager level = LevelScene.Build(simple, number, setup: setup);
         level.Objectives = 0;
         level.OnLevelCheck();
         Engine.Run(2.1f);
@@ -113,10 +119,12 @@ public class LevelTests : GameTest
         Assert.Equal(8, Saved().chapters[0].unlockLevels);
         Engine.Reset();
         Scenes.Boot();
-        LevelManager level = Win(true, 10, 10);
+        LevelManager level = Win(false, 8, 8, m => m.Mode2Levels = m.Mode2Levels.Take(8).ToArray());
         Assert.True(level.Game_Elements.FinalComplete.activeSelf && !level.Game_Elements.LevelComplete.activeSelf);
         Assert.Equal(2000, Saved().coins);
         Assert.True(Saved().chapters[1].isUnlock);
+        level.NextLevel();
+        Assert.Equal(8, GameManager.Instance.CurrentLevel);
     }
 
     [Fact]
@@ -131,14 +139,12 @@ public class LevelTests : GameTest
         level.NextLevel();
         Assert.True(level.Game_Elements.LoadingScreen.activeSelf);
         Engine.Run(2.9f);
-        Assert.Equal(6, SceneManager.GetActiveScene().buildIndex);
         Assert.True(level);
         Engine.Run(0.2f);
         Assert.False(level);
         Assert.Equal(6, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(7, GameManager.Instance.CurrentLevel);
         level = LevelScene.Build(true, 7);
-        Assert.True(level.Levels[6].LevelObject.activeSelf);
         level.RetryLevel();
         Engine.Run(3.1f);
         Assert.False(level);

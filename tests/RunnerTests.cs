@@ -32,8 +32,8 @@ public class RunnerTests : GameTest
     [Theory]
     [InlineData("airplanetag", -1, true)]
     [InlineData("airplanetag", 1, false)]
-    [InlineData("oppbar", -1, false)]
-    [InlineData("oppbar", 0, true)]
+    [InlineData("oppbar", -1, true)]
+    [InlineData("oppbar", 1, false)]
     public void BikeRunner_ObstaclesEndGame(string tag, int singleBonus, bool over)
     {
         if (singleBonus >= 0) PlayerPrefs.SetInt("SingleBonus", singleBonus);

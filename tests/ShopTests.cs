@@ -195,6 +195,10 @@ public class ShopScreenTests : GameTest
         Assert.Equal(2, GameManager.Instance.CurrentChracter);
         Assert.Equal("LevelCompleted", AdsUtility.lastAd);
         Assert.Equal(5, SceneManager.GetActiveScene().buildIndex);
+        Edit(d => d.removeAds = true);
+        AdsUtility.lastAd = null;
+        shop.SelectVehicle();
+        Assert.Null(AdsUtility.lastAd);
         Shop<CharacterSelectionHandler>("character", 2).BackButton();
         Engine.Frame();
         Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
