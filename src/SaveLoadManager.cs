@@ -108,12 +108,9 @@ public static class SaveLoadManager
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new GameDataBinder();
             using FileStream file = new FileStream(dataPath + "/" + fileName, FileMode.Open);
-            GameData data = new GameData();
             // A file holding something other than GameData gives null, as does a missing file, so
             // callers must handle null.
-            data = bf.Deserialize(file) as GameData;
-            file.Close();
-            return data;
+            return bf.Deserialize(file) as GameData;
         }
         Debug.LogError("No Data File Saved");
         return null;
