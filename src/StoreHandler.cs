@@ -96,7 +96,7 @@ public class StoreHandler : MonoBehaviour, IGSSInAppPurchases
         DataHandler.Instance.Data = SaveLoadManager.LoadData();
         CheckItems();
 
-        totalEarning.text = string.Empty + (DataHandler.Instance.Data.coins).ToString();
+        totalEarning.text = DataHandler.Instance.Data.coins.ToString();
 
         if (!DataHandler.Instance.Data.removeAds)
         {
@@ -260,7 +260,7 @@ public class StoreHandler : MonoBehaviour, IGSSInAppPurchases
             
         }
         CheckItems();
-        totalEarning.text = string.Empty + (DataHandler.Instance.Data.coins).ToString();
+        totalEarning.text = DataHandler.Instance.Data.coins.ToString();
     }
 
     public void PurchaseFailed(string sku)
