@@ -37,7 +37,6 @@ public class GangstaerAtvAnimation : MonoBehaviour
 		 * We use if (animator) to avoid any nasty possible errors
 		
 		*/
-		if (!animator) return;
 		if (animator) {
 			
 			//if the IK is active, set the position and rotation directly to the goal. 
