@@ -36,9 +36,9 @@ public class BikeSpawn : MonoBehaviour
     }
     public void Spawn()
     {
-        CreatGameObjects(BikeDistance, Height, LevelManager.Instance.CurrentBike);
+        PlaceVehicle(BikeDistance, Height, LevelManager.Instance.CurrentBike);
     }
-    void CreatGameObjects(float dis, float height, GameObject Vehical)
+    void PlaceVehicle(float dis, float height, GameObject Vehical)
     {
         // Temporary marker at the player's pose raised by height; every branch destroys it.
         GameObject t_pos = new GameObject();

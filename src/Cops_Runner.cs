@@ -42,8 +42,8 @@ public class Cops_Runner : MonoBehaviour
                         BulletController.b.GetComponent<BoxCollider>().enabled = true;
 
                         once = true;
-                        Invoke("onc", 4f);                       
-                        Invoke("yes", 1f);
+                        Invoke("resetOnce", 4f);                       
+                        Invoke("stopSound", 1f);
                     }
                 }
             }
@@ -66,8 +66,8 @@ public class Cops_Runner : MonoBehaviour
                         BulletController.b.GetComponent<BoxCollider>().enabled = true;
 
                         once = true;
-                        Invoke("onc", 4f);
-                        Invoke("yes", 1f);
+                        Invoke("resetOnce", 4f);
+                        Invoke("stopSound", 1f);
                     }
                 }
             }
@@ -79,12 +79,12 @@ public class Cops_Runner : MonoBehaviour
             gunanimation.Play();
         }
     }
-    void onc()
+    void resetOnce()
     {
         once = false;
     }
 
-    void yes()
+    void stopSound()
     {
         source.Stop();
     }

@@ -9,10 +9,10 @@ public class MoneyInstantiate : MonoBehaviour
         src = GameObject.Find("Player").GetComponent<AudioSource>();
         GameObject particals = Instantiate(moneyPartical);
         particals.transform.position = transform.position + Vector3.up; 
-        Invoke("notdestroy",1f);
+        Invoke("playAndDestroy",1f);
     }
 
-    void notdestroy()
+    void playAndDestroy()
     {
         src.Play();
         Destroy(gameObject);

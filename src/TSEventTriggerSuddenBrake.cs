@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class TSEventTriggerSuddenBrake : TSEventTrigger
 {
-	private WaitForSeconds w1;
+	private WaitForSeconds stopWait;
 
 	public float stopTime = 10f;
 
@@ -20,7 +20,7 @@ public class TSEventTriggerSuddenBrake : TSEventTrigger
 		base.Awake();
 		// Built once from stopTime, so changing stopTime after Awake does not change how long the
 		// car stays stopped.
-		w1 = new WaitForSeconds(stopTime);
+		stopWait = new WaitForSeconds(stopTime);
 	}
 
 	public override void InitializeMe()
@@ -44,7 +44,7 @@ public class TSEventTriggerSuddenBrake : TSEventTrigger
 		}
 		DisableCarAI();
 		tAI.GetComponent<TSSimpleCar>().OnAIUpdate(0f, 1f, 0f, false);
-		yield return w1;
+		yield return stopWait;
 		EnableCarAI();
 		tAI = null;
 	}
