@@ -53,7 +53,7 @@ public class GunSelectionHandler : MonoBehaviour, IGSSInAppPurchases
         }
         GunNumber = 1;
 		SetLock ();
-		SetSpecsAndGUn ();
+		SetSpecsAndGun ();
 		Init ();
 	}
 
@@ -99,7 +99,7 @@ public class GunSelectionHandler : MonoBehaviour, IGSSInAppPurchases
 		PELDERIXInAppPurchases.PurchaseItem (PELDERIXInAppPurchases.instance.SKUS[2].ID, this);
 
 	}
-	void SetSpecsAndGUn ()
+	void SetSpecsAndGun ()
 	{
 		// specs must be at least as long as buses, because the same index is used for both.
 		for (int i = 0; i < buses.Length; i++) {
@@ -165,7 +165,7 @@ public class GunSelectionHandler : MonoBehaviour, IGSSInAppPurchases
 		}
 		GunNumber = activeObjectIdx + 1;
 		SetLock ();
-		SetSpecsAndGUn ();
+		SetSpecsAndGun ();
 	}
 	public void RightFun ()
 	{
@@ -177,7 +177,7 @@ public class GunSelectionHandler : MonoBehaviour, IGSSInAppPurchases
 		}
 		GunNumber = activeObjectIdx + 1;
 		SetLock ();
-		SetSpecsAndGUn ();
+		SetSpecsAndGun ();
 	}
 
 	public void hideItemPurchesed ()

@@ -18,10 +18,10 @@ public class LevelsScript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        inIt();
+        init();
     }
 
-    private void inIt()
+    private void init()
     {
         Debug.Log("Car active.");
         // The first car is shown at start; carno then points at the next car to activate.
@@ -80,7 +80,7 @@ public class LevelsScript : MonoBehaviour
                 }
                 // carno - 1 is the car just finished; it stays visible for five seconds before
                 // being hidden.
-                StartCoroutine(inActvieCar(carno-1));
+                StartCoroutine(deactivateCar(carno-1));
                 cars[carno].car.SetActive(true);
                 GameManager.Instance.CarObjectives = cars[carno].carobjectives;
                 carno++;
@@ -94,7 +94,7 @@ public class LevelsScript : MonoBehaviour
             
         }
     }
-    IEnumerator inActvieCar(int num)
+    IEnumerator deactivateCar(int num)
     {
         yield return new WaitForSeconds(5f);
         cars[num].car.SetActive(false);

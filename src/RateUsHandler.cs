@@ -13,7 +13,7 @@ public class RateUsHandler : MonoBehaviour
 	void Start () 
 	{
 		
-		HideDilaog();
+		HideDialog();
 		
 		if (!GameManager.Instance.IsGameStart) // check if game is not running.
 		{
@@ -26,17 +26,17 @@ public class RateUsHandler : MonoBehaviour
 
 		if (PlayerPrefs.GetInt (PREF_RATING_RESPONSE, RATING_RESPONSE_LATER) == RATING_RESPONSE_RATEUS && levelLoadedCounter == 10) 
 		{
-			showDilaog();
+			showDialog();
 			PlayerPrefs.SetInt (PREF_NO_OF_TIMES_PLAYED, 0);
 		} 
 		else if (PlayerPrefs.GetInt (PREF_RATING_RESPONSE, RATING_RESPONSE_LATER) == RATING_RESPONSE_LATER && levelLoadedCounter == 3) 
 		{
-			showDilaog();
+			showDialog();
 			PlayerPrefs.SetInt (PREF_NO_OF_TIMES_PLAYED, 0);
 		} 
 		else if (PlayerPrefs.GetInt (PREF_RATING_RESPONSE, RATING_RESPONSE_LATER) == RATING_RESPONSE_NO && levelLoadedCounter == 6) 
 		{
-			showDilaog();
+			showDialog();
 			PlayerPrefs.SetInt (PREF_NO_OF_TIMES_PLAYED, 0);
 		}
 
@@ -44,12 +44,12 @@ public class RateUsHandler : MonoBehaviour
 
 
 
-	void showDilaog()
+	void showDialog()
 	{
 		RateUsDilog.SetActive (true);
 	}
 
-	void HideDilaog()
+	void HideDialog()
 	{
 		RateUsDilog.SetActive(false);
 	}
@@ -62,17 +62,17 @@ public class RateUsHandler : MonoBehaviour
 		case "no":
 
 				PlayerPrefs.SetInt (PREF_RATING_RESPONSE, RATING_RESPONSE_NO);
-				HideDilaog ();
+				HideDialog ();
 				SendMail ();
 			break;
 		case "yes":
 				PlayerPrefs.SetInt (PREF_RATING_RESPONSE, RATING_RESPONSE_RATEUS);
 				Application.OpenURL ("https://play.google.com/store/apps/details?id=com.example.police.moto.bike.gangster.chase.games");
-				HideDilaog ();
+				HideDialog ();
 			break;
 		case "later":
 				PlayerPrefs.SetInt (PREF_RATING_RESPONSE, RATING_RESPONSE_LATER);
-				HideDilaog ();
+				HideDialog ();
 		break; 
 		}
 	}
